@@ -34,8 +34,8 @@ public class GameOver : MonoBehaviour {
 		if(PlayerPrefs.GetString("GameOver").Contains("LevelComplete"))
 		{
 			// Unlocks only when the finished level is the newest unlocked one, so replaying an
-			// older level does not skip ahead.
-			if(PlayerPrefs.GetInt("LevelID") == PlayerPrefs.GetInt ("UnlockedLevel"))
+			// older level does not skip ahead, and level 10, the last, unlocks nothing.
+			if(PlayerPrefs.GetInt("LevelID") == PlayerPrefs.GetInt ("UnlockedLevel") && PlayerPrefs.GetInt("LevelID") < 10)
 			{
 				PlayerPrefs.SetInt("UnlockedLevel",PlayerPrefs.GetInt ("UnlockedLevel")+1);
 			}

@@ -175,7 +175,7 @@ public class UIManager : MonoBehaviour {
 				gear=gearNo;
 			}
 
-			GameObject.Find(button.name).GetComponent<Image>().color=Color.white;
+			GameObject.Find("Gear"+button.name).GetComponent<Image>().color=Color.white;
 			// Clears the highlight on every other gear button; a match is by substring, so the
 			// name "7" also skips Gear7.
 			for(int i=1;i<=7;i++){
