@@ -30,7 +30,7 @@ public static class Program
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		Application.LoadLevel(0);
-		Application.Frame(0);
+		Application.Load();
 	}
 
 	// One command; each plays at least one frame of 0.1 s.

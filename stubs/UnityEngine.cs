@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.UI): only what the scripts and the player
-// call, plus the player's host calls (Application.levels, Application.Frame, Input.keyUp, mouseDown).
+// call, plus the host calls the player needs (Application.levels, Frame, Load; Input.keyUp, mouseDown).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -204,8 +204,13 @@ namespace UnityEngine
 			MonoBehaviour.UpdateAll();
 			Input.keyUp = KeyCode.None;
 			Input.mouseDown = false;
-			if (levelToLoad < 0)
-				return;
+			if (levelToLoad >= 0)
+				Load();
+		}
+
+		// Host: loads the level asked for now; the scene's objects go, and the new ones wake and start.
+		public static void Load()
+		{
 			loadedLevel = levelToLoad;
 			levelToLoad = -1;
 			GameObject.scene.Clear();
