@@ -19,7 +19,7 @@ public class GameOver : MonoBehaviour {
 		MoPubAds.showBanner();
 		MoPubAds.showAd(MoPubAds._interstitialOnGpEndId);
 		// CarID is 1-based, as car selection saves it.
-		vehicles[PlayerPrefs.GetInt("CarID")-1].gameObject.SetActive (true);
+		vehicles[PlayerPrefs.GetInt("CarID")-1].SetActive (true);
 		GameStatus();
 
 		GoogleAnalytics.instance.SendlogForView(GameAnalytics_Views._7);

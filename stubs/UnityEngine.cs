@@ -37,8 +37,6 @@ namespace UnityEngine
 				AddComponent(type);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value) { activeSelf = value; }
