@@ -430,9 +430,9 @@ public class UIManager : MonoBehaviour {
 	
 	}
 
-	public void updateLives(int lives){
+	public void updateLives(int livesLeft){
 		// The argument is an index into lives, so it must be below lives.Length.
-		this.lives [lives].SetActive (false);
+		lives [livesLeft].SetActive (false);
 	}
 
 	void showBackViewMirror(bool enable){
