@@ -15,7 +15,7 @@ public class UIManager : MonoBehaviour {
 	private bool leftIndicator;
 	private float turnTimer=15;
 	/// <summary>
-	/// -1 is reverse, 0 is neutral and positive values are forward gears; -1 is also the value at
+	/// -1 is neutral, 0 is reverse and positive values are forward gears; -1 is also the value at
 	/// the start of a run.
 	/// </summary>
 	public static int gear=-1;
@@ -54,7 +54,7 @@ public class UIManager : MonoBehaviour {
 	public void OnRacePressed(){
 	
 		if (!clutch) {
-				// Forward gears give race 1 and neutral gives -1; reverse (-1) gives no throttle
+				// Forward gears give race 1 and reverse gives -1; neutral (-1) gives no throttle
 				// and only shows a hint.
 				if(gear>0){
 					race=1;
