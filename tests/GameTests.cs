@@ -7,7 +7,7 @@ using Xunit;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts the player afresh and types its commands, one job a test.
+// Each test starts the player afresh and types its commands.
 public class GameTests
 {
 	StringWriter log = new StringWriter();
